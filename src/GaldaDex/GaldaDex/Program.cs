@@ -1,0 +1,400 @@
+using System;
+using System.Linq;
+using System.Data;
+using WinflowsCalcDLL.Utility;
+using WinflowsCalcDLL.Data;
+using Newtonsoft.Json;
+using System.IO;
+
+namespace GaldaDex
+{
+    class Program
+    {
+        static double ToIntTemp(double floatTemp, short nInUnits)
+        {
+            UnitHelper.strDecimal = ".";
+            double temperature = UnitHelper.ToIntTemp(floatTemp, nInUnits);
+            return temperature;
+        }
+
+        private static void FillWAComposition(DataTable dt)
+        {
+            WinflowsData.WAComposition.Rows.Clear();
+            foreach (DataRow dr in dt.Rows)
+            {
+                WinflowsData.WAComposition.Rows.Add(new object[]{
+                    dr[0] == System.DBNull.Value ? 0 : Convert.ToInt32(dr[0]),
+                    dr[1] == System.DBNull.Value ? "" : dr[1].ToString(),
+                    dr[2] == System.DBNull.Value ? "" : dr[2].ToString(),
+                    dr[3] == System.DBNull.Value ? "" : dr[3].ToString(),
+                    dr[4] == System.DBNull.Value ? 0.0f : Convert.ToSingle(dr[4]),
+                    dr[5] == System.DBNull.Value ? 0.0 : Convert.ToDouble(dr[5]),
+                    dr[6] == System.DBNull.Value ? 0.0 : Convert.ToDouble(dr[6]),
+                    dr[7] == System.DBNull.Value ? 0.0 : Convert.ToDouble(dr[7]),
+                    dr[8] == System.DBNull.Value ? 0.0 : Convert.ToDouble(dr[8])});
+            }
+        }
+
+        private static void FillProjectUnits(DataTable dt)
+         {
+             WinflowsData.ProjectUnits.Rows.Clear();            
+            foreach (DataRow dr in dt.Rows)
+             {
+                 WinflowsData.ProjectUnits.Rows.Add(new object[]{
+                    dr[0] == System.DBNull.Value ? "" : dr[0].ToString(),
+                    dr[1] == System.DBNull.Value ? "" : dr[1].ToString(),
+                    dr[2] == System.DBNull.Value ? "" : dr[2].ToString(),
+                    dr[3] == System.DBNull.Value ? "" : dr[3].ToString(),
+                    dr[4] == System.DBNull.Value ? "" : dr[4].ToString(),
+                    dr[5] == System.DBNull.Value ? "" : dr[5].ToString()});
+            }         
+         }
+        static string ReadInputFile()
+        {
+            string jsonInput = string.Empty;
+            string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "input.txt");
+            if (File.Exists(filePath))
+            {
+                using (StreamReader sr = new StreamReader(filePath))
+                {
+                    jsonInput = sr.ReadToEnd();
+                }
+            }
+            return jsonInput;
+        }
+        static void WriteOutputFile(string data)
+        {
+            string jsonInput = string.Empty;
+            string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "output.txt");            
+                File.WriteAllText(filePath, data);            
+        }
+        static string loadFeedDefaults()
+        {
+            string jsonResponse = string.Empty;
+            LoadFeedData feedData = new LoadFeedData();
+            try
+            {
+                DAL dal = new DAL();
+
+                feedData.WAComposition = dal.FillIonComposition(true, 0, 0);
+                feedData.CustomIonLibrary = dal.FillIonLibraryCombo(feedData.Category); 
+                feedData.FeedSource = MasterData.FeedSource.Copy();
+                jsonResponse = JsonConvert.SerializeObject(feedData);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message);
+            }
+            finally
+            {
+                jsonResponse = JsonConvert.SerializeObject(feedData);
+            }
+            return jsonResponse;
+        }
+        static string loadWaterIons(string jsonInput)
+        {
+           DAL dal = new DAL();
+           UpdateIons requestData = new UpdateIons();
+           requestData = JsonConvert.DeserializeObject<UpdateIons>(jsonInput);
+            DataTable dt = new DataTable();
+            int i = 0;
+            try
+            {
+                FillProjectUnits(requestData.ProjectUnits);
+                if (WinflowsData.ProjectUnits.Rows.Count > 0)
+                {
+                    UnitHelper.PresUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["PressUnit"]);
+                    UnitHelper.TempUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["TempUnit"]);
+                    UnitHelper.FlowUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["FlowUnit"]);
+                    UnitHelper.FluxUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["FluxUnit"]);
+                    UnitHelper.PowerUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["PowerUnit"]);
+                    UnitHelper.VolumeUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["VolumeUnit"]);
+                }
+
+                FillWAComposition(dal.FillIonComposition(requestData.IsNew, requestData.ProjectNum, requestData.IonLibraryId));
+
+                foreach (DataRow dr in WinflowsData.WAComposition.Rows)
+                {
+                    Utilities.UpdateRowValues(i, 5, WinflowsData.WAComposition, requestData.Temperature.ToString());
+                    i++;
+                }
+
+                requestData.CalcSaturation = Utilities.CalculateSaturation(
+                    WinflowsData.WAComposition, requestData.Temperature, requestData.PH,
+                               (int) Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
+
+                DataTable dtWaterTemp = WinflowsData.WAComposition.Copy();
+                var order1 = from order in dtWaterTemp.AsEnumerable()
+                             select order;
+                requestData.DtIons = order1.CopyToDataTable();
+            }
+            catch (Exception ex)
+            {
+                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "log.txt");
+                using(StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+			    {
+                    sw.WriteLine("GetIonCompAndSaturation Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+			    }
+
+                throw new Exception(ex.Message);
+            }
+            string jsonResponse = JsonConvert.SerializeObject(requestData);
+
+            return jsonResponse;
+        }
+
+        static string balanceIons(string jsonInput)
+        {
+            string jsonResponse = string.Empty;
+            //** Data returned by Feed component includes Ion composition, project units and other variables.. the below call extracts the data from the json input string.
+            FeedData feedData = JsonConvert.DeserializeObject<FeedData>(jsonInput);
+            try
+            {
+                double gessDensity = 0, wtSolute = 0, finalIS = 0;
+                double tds = 0;
+
+                FillWAComposition(feedData.Ions);
+                FillProjectUnits(feedData.ProjectUnits);
+                if (WinflowsData.ProjectUnits.Rows.Count > 0)
+                {
+                    UnitHelper.PresUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["PressUnit"]);
+                    UnitHelper.TempUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["TempUnit"]);
+                    UnitHelper.FlowUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["FlowUnit"]);
+                    UnitHelper.FluxUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["FluxUnit"]);
+                    UnitHelper.PowerUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["PowerUnit"]);
+                    UnitHelper.VolumeUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["VolumeUnit"]);
+                }
+                Utilities.CalculateMolalForIons(WinflowsData.WAComposition,
+                                                 (float)ToIntTemp(feedData.Temp, feedData.TempUnit), feedData.PH,
+                                                 feedData.Alkalinity, false, 5, out gessDensity, out wtSolute, out finalIS, out tds);
+                Utilities.UpdateStreamData();
+
+                feedData.IonLibraryMolal = MasterData.IonLibraryMolal.Copy();
+
+                feedData.GessDesnsity = gessDensity;
+                feedData.WtSolute = wtSolute;
+                feedData.FinalIS = finalIS;
+                feedData.Tds = tds;
+                feedData.CalcSaturation = Utilities.CalculateSaturation(WinflowsData.WAComposition, feedData.Temp, feedData.PH,
+                        (int)Convert.ToInt16(Utilities.GetValue(feedData.Recovery)),0);
+                
+
+                DataTable dtWaterTemp = WinflowsData.WAComposition.Copy();
+                var order1 = from order in dtWaterTemp.AsEnumerable()
+                             select order;
+                feedData.Ions = order1.CopyToDataTable();
+            }
+            catch (Exception ex)
+            {
+
+                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "log.txt");
+                using (StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                {
+                    sw.WriteLine("Balance Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                }
+
+                throw new Exception(ex.Message);
+            }
+            finally
+            {
+                jsonResponse = JsonConvert.SerializeObject(feedData);
+            }
+            return jsonResponse; ;
+        }
+
+
+        static string addChemicalCompound(string jsonInput)
+        {
+            double gessDensity = 0, wtSolute = 0, finalIS = 0;
+            double tds = 0;
+            DAL dal = new DAL();
+            BalanceIons requestData = new BalanceIons();
+            requestData = JsonConvert.DeserializeObject<BalanceIons>(jsonInput);
+            DataTable dt = new DataTable();
+            try
+            {
+                FillProjectUnits(requestData.ProjectUnits);
+                if (WinflowsData.ProjectUnits.Rows.Count > 0)
+                {
+                    UnitHelper.PresUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["PressUnit"]);
+                    UnitHelper.TempUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["TempUnit"]);
+                    UnitHelper.FlowUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["FlowUnit"]);
+                    UnitHelper.FluxUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["FluxUnit"]);
+                    UnitHelper.PowerUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["PowerUnit"]);
+                    UnitHelper.VolumeUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["VolumeUnit"]);
+                }
+
+
+
+                for (int i = 0; i < requestData.DtWater.Rows.Count; i++)
+                {
+                    if (!requestData.IsNa)
+                    {
+                        if (requestData.DtWater.Rows[i]["ion"].ToString().Equals("Chloride (Cl)"))//anions
+                        {
+                            requestData.DtWater.Rows[i]["meq/l"] = Utilities.AddCl(Utilities.GetValue(requestData.DtWater.Rows[i]["meq/l"]), requestData.SumCations, requestData.SumAnions);
+                            Utilities.UpdateRowValues(i, 6, requestData.DtWater, requestData.Temp.ToString());
+                        }
+                    }
+                    else
+                    {
+                        if (requestData.DtWater.Rows[i]["ion"].ToString().Equals("Sodium (Na)")) //cations
+                        {
+                            requestData.DtWater.Rows[i]["meq/l"] = Utilities.AddNa(Utilities.GetValue(requestData.DtWater.Rows[i]["meq/l"]), requestData.SumAnions, requestData.SumCations);
+                            Utilities.UpdateRowValues(i, 6, requestData.DtWater, requestData.Temp.ToString());
+                        }
+                    }
+                }
+
+                FillWAComposition(requestData.DtWater);
+
+                Utilities.CalculateMolalForIons(WinflowsData.WAComposition,
+                                                        (float)ToIntTemp(requestData.Temp, requestData.TempUnit), requestData.PH,
+                                                        requestData.Alkalinity, false, 5, out gessDensity, out wtSolute, out finalIS, out tds);
+
+                Utilities.UpdateStreamData();
+                requestData.IonLibraryMolal = MasterData.IonLibraryMolal.Copy();
+                requestData.GessDesnsity = gessDensity;
+                requestData.WtSolute = wtSolute;
+                requestData.FinalIS = finalIS;
+                requestData.Tds = tds;
+                requestData.CalcSaturation = Utilities.CalculateSaturation(WinflowsData.WAComposition, requestData.Temp, requestData.PH,
+                     (int)Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
+
+                requestData.Tds =Utilities.CalculateTDS(WinflowsData.WAComposition, 5);
+
+
+            }
+            catch (Exception ex)
+            {
+                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
+                using (StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                {
+                    sw.WriteLine("AddSodiumChloride Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                }
+                throw new Exception(ex.Message);
+            }
+            string jsonResponse = JsonConvert.SerializeObject(requestData);
+            return jsonResponse;
+
+        }
+        static string updateFeedTable(string jsonInput)
+        {
+            IonCalc requestData = new IonCalc();
+            requestData = JsonConvert.DeserializeObject<IonCalc>(jsonInput);
+            try
+            {
+                FillProjectUnits(requestData.ProjectUnits);
+                FillWAComposition(requestData.DtWater);
+
+
+                if (WinflowsData.ProjectUnits.Rows.Count > 0)
+                {
+                    UnitHelper.PresUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["PressUnit"]);
+                    UnitHelper.TempUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["TempUnit"]);
+                    UnitHelper.FlowUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["FlowUnit"]);
+                    UnitHelper.FluxUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["FluxUnit"]);
+                    UnitHelper.PowerUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["PowerUnit"]);
+                    UnitHelper.VolumeUnit = Convert.ToInt16(WinflowsData.ProjectUnits.Rows[0]["VolumeUnit"]);
+                }
+                Utilities.UpdateRowValues(requestData.Row, requestData.Col, WinflowsData.WAComposition, requestData.Temp);
+
+
+
+                DataTable dtWaterTemp = WinflowsData.WAComposition.Copy();
+                var order1 = from order in dtWaterTemp.AsEnumerable()
+                             select order;
+                requestData.DtWater = order1.CopyToDataTable();
+
+                requestData.CalcSaturation = Utilities.CalculateSaturation(
+                                                WinflowsData.WAComposition, Convert.ToSingle(requestData.Temp), requestData.PH,
+                                               (int)Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
+            }
+            catch (Exception ex)
+            {
+
+                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
+                using (StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                {
+                    sw.WriteLine("UpdateRowValues Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                }
+                throw new Exception(ex.Message);
+            }
+            string jsonResponse = JsonConvert.SerializeObject(requestData);
+            return jsonResponse;
+        }
+
+        static string calculateTDS(string jsonInput)
+        {
+            TDSCalc requestData = new TDSCalc();
+            requestData = JsonConvert.DeserializeObject<TDSCalc>(jsonInput);
+            int rowNum = 0;
+            try
+            {
+                FillWAComposition(requestData.DtWater);
+
+                foreach (DataRow dr in WinflowsData.WAComposition.Rows)
+                {
+                    dr["mg/l"] = Utilities.GetTDS(dr["mg/l"].ToString(), requestData.TdsNew, requestData.TdsOld);
+                    Utilities.UpdateRowValues(rowNum, 5, WinflowsData.WAComposition, requestData.Temp);
+                    rowNum++;
+                }
+
+                requestData.Alkalinity = Convert.ToString(Utilities.GetValue(Utilities.GetAlkalinity(requestData.Alkalinity, requestData.TdsNew, requestData.TdsOld)).ToString("0.00"));
+                DataTable dtWaterTemp = WinflowsData.WAComposition.Copy();
+                var order1 = from order in dtWaterTemp.AsEnumerable()
+                             select order;
+                requestData.DtWater = order1.CopyToDataTable();
+            }
+            catch (Exception ex)
+            {
+                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
+                using (StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                {
+                    sw.WriteLine("CalculateTDS Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                }
+                throw new Exception(ex.Message);
+            }
+            string jsonResponse = JsonConvert.SerializeObject(requestData);
+            return jsonResponse;
+        }
+        static void Main(string[] args)
+        {
+            string jsonInput=ReadInputFile();
+            string jsonResponse = string.Empty;
+            if (args.Length > 0)
+            {
+                int action = Convert.ToInt32(args[0]);
+                switch (action)
+                {
+                    case 1:
+                        jsonResponse=loadWaterIons(jsonInput);
+                        WriteOutputFile(jsonResponse);
+                        break;
+                    case 0:
+                        jsonResponse=loadFeedDefaults();
+                        WriteOutputFile(jsonResponse);
+                        break;
+                    case 2:
+                        jsonResponse = balanceIons(jsonInput);
+                        WriteOutputFile(jsonResponse);
+                        break;
+                    case 3:
+                        jsonResponse = addChemicalCompound(jsonInput);
+                        WriteOutputFile(jsonResponse);
+                        break;
+                    case 4:
+                        jsonResponse = updateFeedTable(jsonInput);
+                        WriteOutputFile(jsonResponse);
+                        break;
+                    case 5:
+                        jsonResponse = calculateTDS(jsonInput);
+                        WriteOutputFile(jsonResponse);
+                        break;
+                }
+            }
+            Console.WriteLine(jsonResponse);
+            Environment.Exit(0);
+        }
+    }
+}
