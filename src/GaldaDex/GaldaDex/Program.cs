@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Data;
 using WinflowsCalcDLL.Utility;
 using WinflowsCalcDLL.Data;
@@ -13,8 +12,7 @@ namespace GaldaDex
         static double ToIntTemp(double floatTemp, short nInUnits)
         {
             UnitHelper.strDecimal = ".";
-            double temperature = UnitHelper.ToIntTemp(floatTemp, nInUnits);
-            return temperature;
+            return UnitHelper.ToIntTemp(floatTemp, nInUnits);
         }
 
         private static void FillWAComposition(DataTable dt)
@@ -64,7 +62,6 @@ namespace GaldaDex
         }
         static void WriteOutputFile(string data)
         {
-            string jsonInput = string.Empty;
             string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "output.txt");            
                 File.WriteAllText(filePath, data);            
         }
@@ -79,7 +76,6 @@ namespace GaldaDex
                 feedData.WAComposition = dal.FillIonComposition(true, 0, 0);
                 feedData.CustomIonLibrary = dal.FillIonLibraryCombo(feedData.Category); 
                 feedData.FeedSource = MasterData.FeedSource.Copy();
-                jsonResponse = JsonConvert.SerializeObject(feedData);
             }
             catch (Exception ex)
             {
@@ -94,9 +90,7 @@ namespace GaldaDex
         static string loadWaterIons(string jsonInput)
         {
            DAL dal = new DAL();
-           UpdateIons requestData = new UpdateIons();
-           requestData = JsonConvert.DeserializeObject<UpdateIons>(jsonInput);
-            DataTable dt = new DataTable();
+           UpdateIons requestData = JsonConvert.DeserializeObject<UpdateIons>(jsonInput);
             int i = 0;
             try
             {
@@ -123,10 +117,7 @@ namespace GaldaDex
                     WinflowsData.WAComposition, requestData.Temperature, requestData.PH,
                                (int) Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
 
-                DataTable dtWaterTemp = WinflowsData.WAComposition.Copy();
-                var order1 = from order in dtWaterTemp.AsEnumerable()
-                             select order;
-                requestData.DtIons = order1.CopyToDataTable();
+                requestData.DtIons = WinflowsData.WAComposition.AsEnumerable().CopyToDataTable();
             }
             catch (Exception ex)
             {
@@ -179,10 +170,7 @@ namespace GaldaDex
                         (int)Convert.ToInt16(Utilities.GetValue(feedData.Recovery)),0);
                 
 
-                DataTable dtWaterTemp = WinflowsData.WAComposition.Copy();
-                var order1 = from order in dtWaterTemp.AsEnumerable()
-                             select order;
-                feedData.Ions = order1.CopyToDataTable();
+                feedData.Ions = WinflowsData.WAComposition.AsEnumerable().CopyToDataTable();
             }
             catch (Exception ex)
             {
@@ -199,7 +187,7 @@ namespace GaldaDex
             {
                 jsonResponse = JsonConvert.SerializeObject(feedData);
             }
-            return jsonResponse; ;
+            return jsonResponse;
         }
 
 
@@ -207,10 +195,7 @@ namespace GaldaDex
         {
             double gessDensity = 0, wtSolute = 0, finalIS = 0;
             double tds = 0;
-            DAL dal = new DAL();
-            BalanceIons requestData = new BalanceIons();
-            requestData = JsonConvert.DeserializeObject<BalanceIons>(jsonInput);
-            DataTable dt = new DataTable();
+            BalanceIons requestData = JsonConvert.DeserializeObject<BalanceIons>(jsonInput);
             try
             {
                 FillProjectUnits(requestData.ProjectUnits);
@@ -280,8 +265,7 @@ namespace GaldaDex
         }
         static string updateFeedTable(string jsonInput)
         {
-            IonCalc requestData = new IonCalc();
-            requestData = JsonConvert.DeserializeObject<IonCalc>(jsonInput);
+            IonCalc requestData = JsonConvert.DeserializeObject<IonCalc>(jsonInput);
             try
             {
                 FillProjectUnits(requestData.ProjectUnits);
@@ -301,10 +285,7 @@ namespace GaldaDex
 
 
 
-                DataTable dtWaterTemp = WinflowsData.WAComposition.Copy();
-                var order1 = from order in dtWaterTemp.AsEnumerable()
-                             select order;
-                requestData.DtWater = order1.CopyToDataTable();
+                requestData.DtWater = WinflowsData.WAComposition.AsEnumerable().CopyToDataTable();
 
                 requestData.CalcSaturation = Utilities.CalculateSaturation(
                                                 WinflowsData.WAComposition, Convert.ToSingle(requestData.Temp), requestData.PH,
@@ -326,8 +307,7 @@ namespace GaldaDex
 
         static string calculateTDS(string jsonInput)
         {
-            TDSCalc requestData = new TDSCalc();
-            requestData = JsonConvert.DeserializeObject<TDSCalc>(jsonInput);
+            TDSCalc requestData = JsonConvert.DeserializeObject<TDSCalc>(jsonInput);
             int rowNum = 0;
             try
             {
@@ -341,10 +321,7 @@ namespace GaldaDex
                 }
 
                 requestData.Alkalinity = Convert.ToString(Utilities.GetValue(Utilities.GetAlkalinity(requestData.Alkalinity, requestData.TdsNew, requestData.TdsOld)).ToString("0.00"));
-                DataTable dtWaterTemp = WinflowsData.WAComposition.Copy();
-                var order1 = from order in dtWaterTemp.AsEnumerable()
-                             select order;
-                requestData.DtWater = order1.CopyToDataTable();
+                requestData.DtWater = WinflowsData.WAComposition.AsEnumerable().CopyToDataTable();
             }
             catch (Exception ex)
             {
