@@ -115,7 +115,7 @@ namespace GaldaDex
 
                 requestData.CalcSaturation = Utilities.CalculateSaturation(
                     WinflowsData.WAComposition, requestData.Temperature, requestData.PH,
-                               (int) Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
+                               Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
 
                 requestData.DtIons = WinflowsData.WAComposition.AsEnumerable().CopyToDataTable();
             }
@@ -167,7 +167,7 @@ namespace GaldaDex
                 feedData.FinalIS = finalIS;
                 feedData.Tds = tds;
                 feedData.CalcSaturation = Utilities.CalculateSaturation(WinflowsData.WAComposition, feedData.Temp, feedData.PH,
-                        (int)Convert.ToInt16(Utilities.GetValue(feedData.Recovery)),0);
+                        Convert.ToInt16(Utilities.GetValue(feedData.Recovery)),0);
                 
 
                 feedData.Ions = WinflowsData.WAComposition.AsEnumerable().CopyToDataTable();
@@ -244,7 +244,7 @@ namespace GaldaDex
                 requestData.FinalIS = finalIS;
                 requestData.Tds = tds;
                 requestData.CalcSaturation = Utilities.CalculateSaturation(WinflowsData.WAComposition, requestData.Temp, requestData.PH,
-                     (int)Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
+                     Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
 
                 requestData.Tds =Utilities.CalculateTDS(WinflowsData.WAComposition, 5);
 
@@ -289,7 +289,7 @@ namespace GaldaDex
 
                 requestData.CalcSaturation = Utilities.CalculateSaturation(
                                                 WinflowsData.WAComposition, Convert.ToSingle(requestData.Temp), requestData.PH,
-                                               (int)Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
+                                               Convert.ToInt16(Utilities.GetValue(requestData.Recovery)),0);
             }
             catch (Exception ex)
             {
@@ -320,7 +320,7 @@ namespace GaldaDex
                     rowNum++;
                 }
 
-                requestData.Alkalinity = Convert.ToString(Utilities.GetValue(Utilities.GetAlkalinity(requestData.Alkalinity, requestData.TdsNew, requestData.TdsOld)).ToString("0.00"));
+                requestData.Alkalinity = Utilities.GetValue(Utilities.GetAlkalinity(requestData.Alkalinity, requestData.TdsNew, requestData.TdsOld)).ToString("0.00");
                 requestData.DtWater = WinflowsData.WAComposition.AsEnumerable().CopyToDataTable();
             }
             catch (Exception ex)
