@@ -21,15 +21,15 @@ namespace GaldaDex
             foreach (DataRow dr in dt.Rows)
             {
                 WinflowsData.WAComposition.Rows.Add(new object[]{
-                    dr[0] == System.DBNull.Value ? 0 : Convert.ToInt32(dr[0]),
-                    dr[1] == System.DBNull.Value ? "" : dr[1].ToString(),
-                    dr[2] == System.DBNull.Value ? "" : dr[2].ToString(),
-                    dr[3] == System.DBNull.Value ? "" : dr[3].ToString(),
-                    dr[4] == System.DBNull.Value ? 0.0f : Convert.ToSingle(dr[4]),
-                    dr[5] == System.DBNull.Value ? 0.0 : Convert.ToDouble(dr[5]),
-                    dr[6] == System.DBNull.Value ? 0.0 : Convert.ToDouble(dr[6]),
-                    dr[7] == System.DBNull.Value ? 0.0 : Convert.ToDouble(dr[7]),
-                    dr[8] == System.DBNull.Value ? 0.0 : Convert.ToDouble(dr[8])});
+                    dr[0] == DBNull.Value ? 0 : Convert.ToInt32(dr[0]),
+                    dr[1] == DBNull.Value ? "" : dr[1].ToString(),
+                    dr[2] == DBNull.Value ? "" : dr[2].ToString(),
+                    dr[3] == DBNull.Value ? "" : dr[3].ToString(),
+                    dr[4] == DBNull.Value ? 0.0f : Convert.ToSingle(dr[4]),
+                    dr[5] == DBNull.Value ? 0.0 : Convert.ToDouble(dr[5]),
+                    dr[6] == DBNull.Value ? 0.0 : Convert.ToDouble(dr[6]),
+                    dr[7] == DBNull.Value ? 0.0 : Convert.ToDouble(dr[7]),
+                    dr[8] == DBNull.Value ? 0.0 : Convert.ToDouble(dr[8])});
             }
         }
 
@@ -39,18 +39,18 @@ namespace GaldaDex
             foreach (DataRow dr in dt.Rows)
              {
                  WinflowsData.ProjectUnits.Rows.Add(new object[]{
-                    dr[0] == System.DBNull.Value ? "" : dr[0].ToString(),
-                    dr[1] == System.DBNull.Value ? "" : dr[1].ToString(),
-                    dr[2] == System.DBNull.Value ? "" : dr[2].ToString(),
-                    dr[3] == System.DBNull.Value ? "" : dr[3].ToString(),
-                    dr[4] == System.DBNull.Value ? "" : dr[4].ToString(),
-                    dr[5] == System.DBNull.Value ? "" : dr[5].ToString()});
+                    dr[0] == DBNull.Value ? "" : dr[0].ToString(),
+                    dr[1] == DBNull.Value ? "" : dr[1].ToString(),
+                    dr[2] == DBNull.Value ? "" : dr[2].ToString(),
+                    dr[3] == DBNull.Value ? "" : dr[3].ToString(),
+                    dr[4] == DBNull.Value ? "" : dr[4].ToString(),
+                    dr[5] == DBNull.Value ? "" : dr[5].ToString()});
             }         
          }
         static string ReadInputFile()
         {
             string jsonInput = string.Empty;
-            string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "input.txt");
+            string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "input.txt");
             if (File.Exists(filePath))
             {
                 using (StreamReader sr = new StreamReader(filePath))
@@ -62,7 +62,7 @@ namespace GaldaDex
         }
         static void WriteOutputFile(string data)
         {
-            string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "output.txt");            
+            string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "output.txt");            
                 File.WriteAllText(filePath, data);            
         }
         static string loadFeedDefaults()
@@ -121,10 +121,10 @@ namespace GaldaDex
             }
             catch (Exception ex)
             {
-                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "log.txt");
-                using(StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "log.txt");
+                using(StreamWriter sw = new FileInfo(filePath).AppendText())
 			    {
-                    sw.WriteLine("GetIonCompAndSaturation Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                    sw.WriteLine("GetIonCompAndSaturation Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", DateTime.Now));
 			    }
 
                 throw new Exception(ex.Message);
@@ -175,10 +175,10 @@ namespace GaldaDex
             catch (Exception ex)
             {
 
-                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "log.txt");
-                using (StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "log.txt");
+                using (StreamWriter sw = new FileInfo(filePath).AppendText())
                 {
-                    sw.WriteLine("Balance Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                    sw.WriteLine("Balance Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", DateTime.Now));
                 }
 
                 throw new Exception(ex.Message);
@@ -252,10 +252,10 @@ namespace GaldaDex
             }
             catch (Exception ex)
             {
-                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
-                using (StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
+                using (StreamWriter sw = new FileInfo(filePath).AppendText())
                 {
-                    sw.WriteLine("AddSodiumChloride Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                    sw.WriteLine("AddSodiumChloride Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", DateTime.Now));
                 }
                 throw new Exception(ex.Message);
             }
@@ -294,10 +294,10 @@ namespace GaldaDex
             catch (Exception ex)
             {
 
-                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
-                using (StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
+                using (StreamWriter sw = new FileInfo(filePath).AppendText())
                 {
-                    sw.WriteLine("UpdateRowValues Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                    sw.WriteLine("UpdateRowValues Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", DateTime.Now));
                 }
                 throw new Exception(ex.Message);
             }
@@ -325,10 +325,10 @@ namespace GaldaDex
             }
             catch (Exception ex)
             {
-                string filePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
-                using (StreamWriter sw = new System.IO.FileInfo(filePath).AppendText())
+                string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp", "log.txt");
+                using (StreamWriter sw = new FileInfo(filePath).AppendText())
                 {
-                    sw.WriteLine("CalculateTDS Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", System.DateTime.Now));
+                    sw.WriteLine("CalculateTDS Exception : " + ex.Message + " DateTime :" + string.Format("{0:F}", DateTime.Now));
                 }
                 throw new Exception(ex.Message);
             }
