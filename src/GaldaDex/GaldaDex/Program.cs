@@ -9,10 +9,10 @@ namespace GaldaDex
 {
     class Program
     {
-        static double ToIntTemp(double floatTemp, short nInUnits)
+        static double ToIntTemp(double temp, short nInUnits)
         {
             UnitHelper.strDecimal = ".";
-            return UnitHelper.ToIntTemp(floatTemp, nInUnits);
+            return UnitHelper.ToIntTemp(temp, nInUnits);
         }
 
         private static void FillWAComposition(DataTable dt)
@@ -141,7 +141,7 @@ namespace GaldaDex
             FeedData feedData = JsonConvert.DeserializeObject<FeedData>(jsonInput);
             try
             {
-                double gessDensity = 0, wtSolute = 0, finalIS = 0;
+                double guessDensity = 0, wtSolute = 0, finalIS = 0;
                 double tds = 0;
 
                 FillWAComposition(feedData.Ions);
@@ -157,12 +157,12 @@ namespace GaldaDex
                 }
                 Utilities.CalculateMolalForIons(WinflowsData.WAComposition,
                                                  (float)ToIntTemp(feedData.Temp, feedData.TempUnit), feedData.PH,
-                                                 feedData.Alkalinity, false, 5, out gessDensity, out wtSolute, out finalIS, out tds);
+                                                 feedData.Alkalinity, false, 5, out guessDensity, out wtSolute, out finalIS, out tds);
                 Utilities.UpdateStreamData();
 
                 feedData.IonLibraryMolal = MasterData.IonLibraryMolal.Copy();
 
-                feedData.GessDesnsity = gessDensity;
+                feedData.GessDesnsity = guessDensity;
                 feedData.WtSolute = wtSolute;
                 feedData.FinalIS = finalIS;
                 feedData.Tds = tds;
@@ -193,7 +193,7 @@ namespace GaldaDex
 
         static string addChemicalCompound(string jsonInput)
         {
-            double gessDensity = 0, wtSolute = 0, finalIS = 0;
+            double guessDensity = 0, wtSolute = 0, finalIS = 0;
             double tds = 0;
             BalanceIons requestData = JsonConvert.DeserializeObject<BalanceIons>(jsonInput);
             try
@@ -235,11 +235,11 @@ namespace GaldaDex
 
                 Utilities.CalculateMolalForIons(WinflowsData.WAComposition,
                                                         (float)ToIntTemp(requestData.Temp, requestData.TempUnit), requestData.PH,
-                                                        requestData.Alkalinity, false, 5, out gessDensity, out wtSolute, out finalIS, out tds);
+                                                        requestData.Alkalinity, false, 5, out guessDensity, out wtSolute, out finalIS, out tds);
 
                 Utilities.UpdateStreamData();
                 requestData.IonLibraryMolal = MasterData.IonLibraryMolal.Copy();
-                requestData.GessDesnsity = gessDensity;
+                requestData.GessDesnsity = guessDensity;
                 requestData.WtSolute = wtSolute;
                 requestData.FinalIS = finalIS;
                 requestData.Tds = tds;

@@ -84,14 +84,14 @@ namespace WinflowsCalcDLL.Utility
         /// from the mg/l in column col
         /// </summary>
         public static void CalculateMolalForIons(DataTable dt, float tempC, float pH, double alkalinity, bool flag, int col,
-            out double gessDensity, out double wtSolute, out double finalIS, out double tds)
+            out double guessDensity, out double wtSolute, out double finalIS, out double tds)
         {
             tds = CalculateTDS(dt, col);
             // pure water (Thiesen's formula) plus about 0.73 kg/m3 for each g/l of dissolved salts
             double water = 1.0 - (tempC + 288.9414) / (508929.2 * (tempC + 68.12963)) * Math.Pow(tempC - 3.9863, 2);
-            gessDensity = water + 0.00073 * tds / 1000.0;
-            wtSolute = tds / 1.0e6 / gessDensity;
-            double kgWater = gessDensity - tds / 1.0e6;
+            guessDensity = water + 0.00073 * tds / 1000.0;
+            wtSolute = tds / 1.0e6 / guessDensity;
+            double kgWater = guessDensity - tds / 1.0e6;
             lastMolal = new DataTable("IonLibraryMolal");
             lastMolal.Columns.Add("ion", typeof(string));
             lastMolal.Columns.Add("molality", typeof(double));

@@ -6,7 +6,7 @@ namespace GaldaDex
 {
     public class FeedData
     {
-        private int Category = 1;
+        private int category = 1;
         /// <summary>
         /// Represents the 'Category' of the data, either standard or customized
         /// </summary>
