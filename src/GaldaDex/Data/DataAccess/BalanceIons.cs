@@ -7,97 +7,97 @@ namespace GaldaDex
 {
     public class BalanceIons
     {
-        private double sumAnions = 0;
         /// <summary>
         /// Total Anions
         /// </summary>
+        private double sumAnions = 0;
 
-        private double sumCations = 0;
         /// <summary>
         /// Total Cations
         /// </summary>
+        private double sumCations = 0;
 
-        private DataTable dtWater = new DataTable();
         /// <summary>
         /// DataTable that contains the 'Water' properties
         /// </summary>
+        private DataTable dtWater = new DataTable();
 
-        private DataTable ionLibraryMolal = new DataTable();
         /// <summary>
         /// DataTable that contains properties for ions in molal 
         /// </summary>
+        private DataTable ionLibraryMolal = new DataTable();
 
-        private DataTable projectUnits = new DataTable();
         /// <summary>
         /// DataTable that contains projets units 
         /// </summary>
+        private DataTable projectUnits = new DataTable();
 
-        private float recovery;
         /// <summary>
         /// Represents recovery (ex 85%)
         /// </summary>
+        private float recovery;
 
-        private float temp = 0;
         /// <summary>
         /// Represents Temperature
         /// </summary>
+        private float temp = 0;
 
-        private float pH = 0;
         /// <summary>
         /// Represents pH
         /// </summary>
+        private float pH = 0;
 
-        private double alkalinity = 0;
         /// <summary>
         /// Represents alkalinity
         /// </summary>
+        private double alkalinity = 0;
 
-        private short tempUnit;
         /// <summary>
         /// Represents unit in C or F
         /// </summary>
+        private short tempUnit;
 
-        private bool isbalanced = false;
         /// <summary>
         /// Value that indicates of the feed water is already balance or not 
         /// (sum of cations = 0 or less than desirable error)
         /// </summary>
+        private bool isbalanced = false;
 
 
-        private int coloumn = 0;
         /// <summary>
         /// Represents number of columns for output data
         /// </summary>
+        private int coloumn = 0;
 
-        private double gessDesnsity = 0;
         /// <summary>
         /// Represents an initial guess for density
         /// </summary>
+        private double gessDesnsity = 0;
 
-        private double wtSolute = 0;
         /// <summary>
         /// Normality of solution
         /// </summary>
+        private double wtSolute = 0;
 
-        private double finalIS = 0;
         /// <summary>
         /// Represents the final IS after IS calculation 
         /// </summary>
+        private double finalIS = 0;
 
-        private double tds = 0;
         /// <summary>
         /// Represents the TDS value calculated from step one 
         /// </summary>
+        private double tds = 0;
 
-        private ArrayList calcSaturation = new ArrayList();
         /// <summary>
         /// ArrayList that contains StiffDavis and Langelier
         /// </summary>
+        private ArrayList calcSaturation = new ArrayList();
 
-        private bool isNa = false;
         /// <summary>
         /// Boolean value which indicates if ion is Sbalance using NA or CL
         /// </summary>
+        private bool isNa = false;
 
         public bool IsNa
         {

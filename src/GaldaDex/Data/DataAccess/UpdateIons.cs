@@ -13,10 +13,10 @@ namespace GaldaDex
         private int ionLibraryId = 0;
         private ArrayList calcSaturation = new ArrayList();
 
-        private DataTable dtIons = new DataTable();
         /// <summary>
         /// DataTable IonsCalc list with Updated ion values
         /// </summary>
+        private DataTable dtIons = new DataTable();
 
         private DataTable projectUnits = new DataTable();
 
